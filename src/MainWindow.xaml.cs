@@ -105,17 +105,17 @@ namespace Minecraft_backupper
             else
                 noWorldFound();            
 
-            // Without a saved form the first world is selected; in the no-world case that is the
-            // placeholder entry.
-            if(!noDir)
+            // Without a saved form, or when the saved index is no longer in the list, the first world
+            // is selected; in the no-world case that is the placeholder entry.
+            if(!noDir || savedWorld < 0 || savedWorld >= comboBoxWorld.Items.Count)
                 comboBoxWorld.SelectedIndex = 0;
             else
                 comboBoxWorld.SelectedIndex = savedWorld;
         }
 
         /// <summary>
-        /// Reads key=value lines. Only the text between the first and second "=" is kept as the
-        /// value, a repeated key throws on Add, and lines without "=" are skipped.
+        /// Reads key=value lines. Everything after the first "=" is the value, a repeated key
+        /// throws on Add, and lines without "=" are skipped.
         /// </summary>
         private Dictionary<string, string> readINI(string path)
         {
@@ -132,7 +132,7 @@ namespace Minecraft_backupper
             {
                 if (line.Contains("="))
                 {
-                    string[] parts = line.Split('=');
+                    string[] parts = line.Split(new char[] { '=' }, 2);
                     dict.Add(parts[0], parts[1]);
                 }
             }
@@ -198,7 +198,8 @@ namespace Minecraft_backupper
 
         private void refreshPathInfo()
         {
-            // The start button is enabled only once a backup directory has been chosen.
+            // The start button is enabled only once a backup directory has been chosen, and never
+            // when no world was found.
             if(selectedPath == "")
             {
                 buttonStartStop.IsEnabled = false;
@@ -207,7 +208,7 @@ namespace Minecraft_backupper
             
             else
             {
-                buttonStartStop.IsEnabled = true;
+                buttonStartStop.IsEnabled = !boolNoWorldFound;
                 textBlockPath.Text = selectedPath;
             }
         }
@@ -305,10 +306,11 @@ namespace Minecraft_backupper
 
             DateTime actualTime = DateTime.Now;
             DateTime endOfRecord;
-            // The next backup is due when the rounded time left, with one extra second added,
-            // formats as "0:00". With a 5 second interval started at 10:00:00, this is true at the
-            // tick near 10:00:05, and lastBackup then moves to that tick's time.
-            if (formatTimeSpan((lastBackup.AddSeconds(1) + backupTimeSpan) - DateTime.Now).ToString() == "0:00")
+            // The next backup is due when the time left, with one extra second added, is under one
+            // second, or already past when a copy took longer than the interval. With a 5 second
+            // interval started at 10:00:00, this is true at the tick near 10:00:05, and lastBackup
+            // then moves to that tick's time.
+            if ((lastBackup.AddSeconds(1) + backupTimeSpan) - DateTime.Now < TimeSpan.FromSeconds(1))
             {
                 lastBackup = actualTime;
                 backup();
@@ -345,8 +347,9 @@ namespace Minecraft_backupper
             if (!Directory.Exists(worldBackupsPath))
                 Directory.CreateDirectory(worldBackupsPath);
             // The folder name holds the time down to the second, so two backups started within the
-            // same second get the same name.
-            string format = "M/d/yyyy h.mm.ss tt";
+            // same second get the same name. Dashes, not the culture's date separator, keep a slash
+            // out of the name.
+            string format = "M-d-yyyy h.mm.ss tt";
             if (lang == "cz")
                 format = "d.M.yyyy H.mm.ss";
             // The words "backup" and "backups" come from the active language, so switching
