@@ -76,7 +76,7 @@ namespace Minecraft_backupper
                 }
                 else
                     dictionary = ENdictionary;
-                string settingsDirPath = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Minecraft backupper"));
+                string settingsDirPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Minecraft backupper");
                 if (!Directory.Exists(settingsDirPath))
                     Directory.CreateDirectory(settingsDirPath);
                 using (StreamWriter writer = new StreamWriter(settingsPath, false, Encoding.Default))
@@ -145,7 +145,7 @@ namespace Minecraft_backupper
         /// </summary>
         private void noWorldFound()
         {
-            comboBoxWorld.Items.Add(Path.GetFileName(dictionary["No world found"]));
+            comboBoxWorld.Items.Add(dictionary["No world found"]);
             comboBoxWorld.IsEnabled = false;
             buttonBrowse.IsEnabled = false;
             sliderInterval.IsEnabled = false;
