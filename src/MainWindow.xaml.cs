@@ -35,7 +35,7 @@ namespace Minecraft_backupper
         private void form_Loaded(object sender, RoutedEventArgs e)
         {
             initializeDictionaries();
-            bool noDir = false;
+            bool formRestored = false;
             int savedWorld = -1;
             string settingsPath = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Minecraft backupper"), "settings.ini");
             if (File.Exists(settingsPath))
@@ -55,7 +55,7 @@ namespace Minecraft_backupper
                     // This is a saved index into the world list, not a name, so it points to a
                     // different world if the saves folder changes.
                     savedWorld = Convert.ToInt32(dict["world"]);
-                    noDir = true;
+                    formRestored = true;
                     selectedPath = dict["dir"];
                     refreshPathInfo();
                     sliderInterval.Value = Convert.ToInt32(dict["interval"]);
@@ -87,10 +87,10 @@ namespace Minecraft_backupper
             // The dictionary must be chosen before this, because setLanguage and noWorldFound both
             // look up strings in it.
             setLanguage();
-            string appdata =  Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".minecraft"), "saves");
-            if (Directory.Exists(appdata))
+            string savesPath =  Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".minecraft"), "saves");
+            if (Directory.Exists(savesPath))
             {
-                string[] dir = Directory.GetDirectories(appdata);
+                string[] dir = Directory.GetDirectories(savesPath);
                 if (dir.Length == 0)
                     noWorldFound();
                 else
@@ -107,7 +107,7 @@ namespace Minecraft_backupper
 
             // Without a saved form, or when the saved index is no longer in the list, the first world
             // is selected; in the no-world case that is the placeholder entry.
-            if(!noDir || savedWorld < 0 || savedWorld >= comboBoxWorld.Items.Count)
+            if(!formRestored || savedWorld < 0 || savedWorld >= comboBoxWorld.Items.Count)
                 comboBoxWorld.SelectedIndex = 0;
             else
                 comboBoxWorld.SelectedIndex = savedWorld;
