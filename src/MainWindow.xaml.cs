@@ -305,7 +305,7 @@ namespace Minecraft_backupper
         {
 
             DateTime actualTime = DateTime.Now;
-            DateTime endOfRecord;
+            DateTime countdownStart;
             // The next backup is due when the time left, with one extra second added, is under one
             // second, or already past when a copy took longer than the interval. With a 5 second
             // interval started at 10:00:00, this is true at the tick near 10:00:05, and lastBackup
@@ -314,22 +314,22 @@ namespace Minecraft_backupper
             {
                 lastBackup = actualTime;
                 backup();
-                endOfRecord = lastBackup;
+                countdownStart = lastBackup;
             }
             else
             {
                 // Between backups the countdown is measured from one second after the last backup,
                 // which keeps it in step with the extra second used in the due check above.
                 if (DateTime.Now != lastBackup)
-                    endOfRecord = lastBackup.AddSeconds(1);
+                    countdownStart = lastBackup.AddSeconds(1);
                 else
-                    endOfRecord = lastBackup;
+                    countdownStart = lastBackup;
             }
             textBlockTimeInfo.Text = dictionary["timeinfo1"] + 
                                      lastBackup.ToString("HH:mm") + 
                                      dictionary["timeinfo2"] + formatTimeSpan(actualTime - lastBackup) + 
                                      dictionary["timeinfo3"] + (lastBackup + backupTimeSpan).ToString("HH:mm") + 
-                                     dictionary["timeinfo4"] + formatTimeSpan(backupTimeSpan - (actualTime - endOfRecord)) + 
+                                     dictionary["timeinfo4"] + formatTimeSpan(backupTimeSpan - (actualTime - countdownStart)) + 
                                      dictionary["timeinfo5"];
         }
 
@@ -422,10 +422,10 @@ namespace Minecraft_backupper
         /// The Czech text comes first and the English text second; the same key in both keeps the
         /// two dictionaries in step.
         /// </summary>
-        private void addToDictionaries(string key, string value1, string value2)
+        private void addToDictionaries(string key, string czechText, string englishText)
         {
-            CZdictionary.Add(key, value1);
-            ENdictionary.Add(key, value2);
+            CZdictionary.Add(key, czechText);
+            ENdictionary.Add(key, englishText);
         }
 
         private void initializeDictionaries()
